@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum ADCVideoZoneType
+{
+	/// <summary>
+	/// None is 0, the default for an unset field.
+	/// </summary>
+	None,
+	Interstitial,
+	V4VC
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyWaveCollection : MonoBehaviour
+{
+	public GameObject[] enemies;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace GooglePlayGames.BasicApi.Nearby
+{
+	public interface IMessageListener
+	{
+		/// <summary>
+		/// isReliableMessage flags which delivery mode carried the data.
+		/// </summary>
+		void OnMessageReceived(string remoteEndpointId, byte[] data, bool isReliableMessage);
+
+		void OnRemoteEndpointDisconnected(string remoteEndpointId);
+	}
+}

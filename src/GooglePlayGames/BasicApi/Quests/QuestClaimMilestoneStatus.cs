@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace GooglePlayGames.BasicApi.Quests
+{
+	public enum QuestClaimMilestoneStatus
+	{
+		/// <summary>
+		/// Success is 0, so an uninitialised status reads as Success.
+		/// </summary>
+		Success,
+		BadInput,
+		InternalError,
+		NotAuthorized,
+		Timeout,
+		MilestoneAlreadyClaimed,
+		MilestoneClaimFailed
+	}
+}

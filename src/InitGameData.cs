@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class InitGameData : MonoBehaviour
+{
+	private void Awake()
+	{
+		// Each version flag is set after its step, so the step runs once per save.
+		if (!DataManager.GameVersionActive("1.1.0"))
+		{
+			DataManager.ResetTransformations();
+			DataManager.ActivateGameVersion("1.1.0");
+		}
+		// First-run defaults: starting character and initial Exp.
+		if (!DataManager.GameVersionActive("1.0"))
+		{
+			DataManager.SetCurrentCharacter("Rice");
+			DataManager.SetStat("Exp", (float)DataManager.DefaultExpToLevelUp());
+			DataManager.ActivateGameVersion("1.0");
+		}
+	}
+
+	private void Start()
+	{
+		DataManager.SetDefaultLocation("Wastelands");
+		GameSettingsController.SetDefaultVolume();
+		GameSettingsController.SetDefaultGraphicsQuality();
+		Debug.Log(DataManager.GetCurrentLocation());
+		Debug.Log(PlayerPrefs.GetString(DataManager.GetCurrentLocation() + "Bought"));
+		Debug.Log(DataManager.GetCurrnetCharacter());
+		GooglePlayServicesController.GPGActivate();
+		// Clamps a stored highscore that exceeds the cap.
+		if (DataManager.GetHighscore() > DataManager.HighscoreCap())
+		{
+			DataManager.SetHighscore(DataManager.HighscoreCap());
+		}
+		AdsController.ResetReward();
+	}
+}

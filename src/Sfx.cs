@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[RequireComponent (typeof(AudioSource))]
+public class Sfx : MonoBehaviour
+{
+	AudioSource clip;
+
+	void Start ()
+	{
+		clip = GetComponent<AudioSource> ();
+		clip.Play ();
+	}
+
+	void Update ()
+	{
+		if (!clip.isPlaying)
+			Destroy (gameObject);
+	}
+
+	public static void PlaySoundEffect (string sfxName)
+	{
+		GameObject newSfx = Instantiate (Resources.Load ("Audio/" + sfxName)) as GameObject;
+	}
+}

@@ -1,0 +1,188 @@
+using System;
+using UnityEngine;
+
+public class UIController : MonoBehaviour
+{
+	public GameObject windowToClose;
+
+	/// <summary>
+	/// Static so Continue on any UIController can re-show the hub hidden by either pause method.
+	/// </summary>
+	public static GameObject hub;
+
+	public void PauseGame()
+	{
+		GameObject gameObject = GameObject.Find("UI_Player_Controls");
+		// Controls are destroyed, not hidden, so Continue does not bring them back.
+		UnityEngine.Object.Destroy(gameObject);
+		UIController.hub = GameObject.Find("UI_PlayerHub");
+		UIController.hub.SetActive(false);
+		// Freezes scaled time; Continue restores timeScale to 1.
+		Time.timeScale = 0f;
+	}
+
+	/// <summary>
+	/// Same steps as PauseGame, callable without an instance.
+	/// </summary>
+	public static void GlobalPauseGame()
+	{
+		GameObject gameObject = GameObject.Find("UI_Player_Controls");
+		UnityEngine.Object.Destroy(gameObject);
+		GameObject playerHub = GameObject.Find("UI_PlayerHub");
+		playerHub.SetActive(false);
+		UIController.hub = playerHub;
+		Time.timeScale = 0f;
+	}
+
+	public void OpenWindow(string windowOpen)
+	{
+		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/" + windowOpen)) as GameObject;
+		gameObject.name = windowOpen;
+	}
+
+	public void CloseWindow(GameObject self)
+	{
+		UnityEngine.Object.Destroy(self);
+	}
+
+	public void Continue()
+	{
+		if (UIController.hub != null)
+		{
+			UIController.hub.SetActive(true);
+		}
+		Time.timeScale = 1f;
+	}
+
+	public void NextLevel()
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onGameNextLevel", new object[0]);
+		// Stage index is advanced before Restart reloads the current scene.
+		DataManager.SetSelectedStage(DataManager.GetSelectedStage() + 1);
+		this.PlayBattleMusic();
+		this.Restart();
+	}
+
+	public void Restart()
+	{
+		Application.LoadLevel(Application.loadedLevel);
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onRestartGame", new object[0]);
+	}
+
+	public void LoadLevel(string levelName)
+	{
+		Application.LoadLevel(levelName);
+	}
+
+	public void QuitGame()
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onExit", new object[0]);
+	}
+
+	public void ResetGame()
+	{
+		// Deletes every PlayerPrefs key, including the saved scroll position and stage set.
+		PlayerPrefs.DeleteAll();
+	}
+
+	public void OpenURL(string url)
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onRate", new object[0]);
+	}
+
+	public void HideBannerAd()
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onHideBanner", new object[0]);
+	}
+
+	public void ShowBannerAd()
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onShowBanner", new object[0]);
+	}
+
+	public void TriggerInterstitialAd()
+	{
+	}
+
+	/// <summary>
+	/// All three share buttons call the same native onShare hook.
+	/// </summary>
+	public void MenuFacebook()
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onShare", new object[0]);
+	}
+
+	public void MenuGoogle()
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onShare", new object[0]);
+	}
+
+	public void MenuTwitter()
+	{
+		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
+		androidJavaClass.CallStatic("onShare", new object[0]);
+	}
+
+	private void Update()
+	{
+		// Only the object named ButtonPause reacts to Escape, so other UIController copies ignore
+		// it.
+		if (base.gameObject.name == "ButtonPause" && Input.GetKeyDown(KeyCode.Escape))
+		{
+			this.PauseGame();
+			this.OpenWindow("Canvas_PauseMenu");
+			this.CloseWindow(this.windowToClose);
+		}
+	}
+
+	public void SetStageSet(string stagePrefabName)
+	{
+		PlayerPrefs.SetString("StageSet", stagePrefabName);
+	}
+
+	public void SelectCharacter(string characterName)
+	{
+		DataManager.SetCurrentCharacter(characterName);
+	}
+
+	public void PlayBattleMusic()
+	{
+		// Upper bound is exclusive: picks 1, 2 or 3.
+		int musicIndex = UnityEngine.Random.Range(1, 4);
+		// Needs an object tagged Music that carries a GameMusicController.
+		GameObject musicObject = GameObject.FindWithTag("Music");
+		if (musicIndex == 1)
+		{
+			musicObject.GetComponent<GameMusicController>().audio.clip = musicObject.GetComponent<GameMusicController>().battleMusic1;
+		}
+		else if (musicIndex == 2)
+		{
+			musicObject.GetComponent<GameMusicController>().audio.clip = musicObject.GetComponent<GameMusicController>().battleMusic2;
+		}
+		else
+		{
+			musicObject.GetComponent<GameMusicController>().audio.clip = musicObject.GetComponent<GameMusicController>().battleMusic3;
+		}
+		musicObject.GetComponent<GameMusicController>().audio.Play();
+	}
+
+	public void PlayMenuMusic()
+	{
+		GameObject gameObject = GameObject.FindWithTag("Music");
+		gameObject.GetComponent<GameMusicController>().audio.clip = gameObject.GetComponent<GameMusicController>().mainManu;
+		gameObject.GetComponent<GameMusicController>().audio.Play();
+	}
+
+	public void GooglePlayServicesLogin()
+	{
+		GooglePlayServicesController.GlobalGPGLogin();
+	}
+}

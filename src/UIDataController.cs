@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIDataController : MonoBehaviour
+{
+	public bool character;
+
+	public bool scoreOnly;
+
+	private void Update()
+	{
+		// scoreOnly takes priority over character; text is refreshed each frame.
+		if (!this.scoreOnly)
+		{
+			if (!this.character)
+			{
+				base.GetComponent<Text>().text = "x " + DataManager.ParsePowerLevel((float)DataManager.GetCurrency()) + string.Empty;
+			}
+			else
+			{
+				base.GetComponent<Text>().text = "Character: " + DataManager.GetCurrnetCharacter();
+			}
+		}
+		else
+		{
+			base.GetComponent<Text>().text = string.Empty + DataManager.ParsePowerLevel(DataManager.GetHighscore());
+		}
+	}
+}
