@@ -31,7 +31,7 @@ public class DataManager : MonoBehaviour {
 	}
 
 	public static int GetCharacterTransformation (){
-		return PlayerPrefs.GetInt (GetCurrnetCharacter () + "Transformation Level");
+		return (int)GetStat ("Transformation Level");
 	}
 
 	public static void SetCharacterTransformation (int value){

@@ -79,6 +79,18 @@ public class EnemyAI : CharacterActions {
 		}
 		stageController = GameObject.FindWithTag("GameController");
 
+		AI_DetectDistance = 15f;
+		AI_AttackDistance = 5f;
+		setActionTime = 1f;
+		defaultPowerDashTimer = 1f;
+		defaultAttackDecisionTimer = 0.5f;
+		defaultBlockDecisionTimer = 1f;
+		defaultRetreatTimer = 2f;
+		retreatTimer = defaultRetreatTimer;
+		stopRetreatDistance = 10f;
+		defaultAvoidtimer = 1f;
+		destroyTimer = 1f;
+
 		InitCharacter();
 	
 	}
@@ -653,6 +665,7 @@ public class EnemyAI : CharacterActions {
 			{
 				retreatState = false;
 				moving = false;
+				retreatTimer = defaultRetreatTimer;
 			}
 		}
 	}

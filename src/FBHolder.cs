@@ -149,7 +149,7 @@ public class FBHolder : MonoBehaviour {
 			excludeIds: null,
 			maxRecipients : null,
 			data: "",
-			callback: null
+			callback: TriggerInviteReward
 			);
 
 

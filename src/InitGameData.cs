@@ -21,6 +21,17 @@ public class InitGameData : MonoBehaviour
 
 	private void Start()
 	{
+		// The save is snapshotted once; a save changed behind the game's back is marked and warned of.
+		if (!DataManager.IsAntiCheatEnabled())
+		{
+			DataManager.HandleAntiCheat();
+			DataManager.EnableAntiCheat();
+		}
+		DataManager.CheatingChecker();
+		if (DataManager.JeOznacenGoljufanja())
+		{
+			DataManager.OpenCheatWarning();
+		}
 		DataManager.SetDefaultLocation("Wastelands");
 		GameSettingsController.SetDefaultVolume();
 		GameSettingsController.SetDefaultGraphicsQuality();

@@ -108,6 +108,7 @@ public class UIController : MonoBehaviour
 
 	public void TriggerInterstitialAd()
 	{
+		GameObject.Find("AdsController").GetComponent<AdsController>().ShowInterstitial();
 	}
 
 	/// <summary>
