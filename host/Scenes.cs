@@ -117,6 +117,8 @@ public static class Scenes {
 	static void MainMenu () {
 		Camera ("Main Camera").AddComponent<MainMenuCamera> ();
 		Make ("Menu").AddComponent<UIController> ();
+		// The back button's pause window lives here: in Game, ButtonPause already answers Escape.
+		Make ("BackButton").AddComponent<UIController> ().gameObject.AddComponent<BackButtonLogic> ();
 		Label ("Currency", null).gameObject.AddComponent<UIDataController> ();
 		Label ("Character", null).gameObject.AddComponent<UIDataController> ().character = true;
 		Label ("Highscore", null).gameObject.AddComponent<UIDataController> ().scoreOnly = true;
@@ -243,8 +245,8 @@ public static class Scenes {
 		PlaytimeEnergySystem p = bar.AddComponent<PlaytimeEnergySystem> ();
 		p.isUI = true;
 		p.energyBar = bar.AddComponent<Image> ();
-		p.energyBarText = Label ("Text", bar);
-		p.timer = Label ("Timer", bar);
+		p.energyBarText = Label ("Energy Text", bar);
+		p.timer = Label ("Energy Timer", bar);
 		GameObject video = Make ("RewardVideo");
 		RewardVideoController r = video.AddComponent<RewardVideoController> ();
 		r.playRewardVideoButton = Make ("PlayRewardVideo", video);
@@ -278,7 +280,7 @@ public static class Scenes {
 		f.fbShareNotClaimed = Make ("FB Share +2 cp", fb);
 		f.fbInviteClaimed = Make ("FB Invite Claimed", fb);
 		f.fbInviteNotClaimed = Make ("FB Invite +3 cp", fb);
-		f.cpCount = Label ("CP", fb);
+		f.cpCount = Label ("FB CP", fb);
 		GameObject google = Make ("Google");
 		GoogleHolder g = google.AddComponent<GoogleHolder> ();
 		g.googleConnected = Make ("Google Connected", google);
@@ -308,9 +310,6 @@ public static class Scenes {
 		stick.AddComponent<Joystick> ();
 		stick.transform.parent.gameObject.AddComponent<AnalogTrigger> ().joysticObject = stick;
 		Make ("ButtonPause", controls).AddComponent<UIController> ().windowToClose = controls;
-		GameObject back = Make ("BackButton");
-		back.AddComponent<UIController> ();
-		back.AddComponent<BackButtonLogic> ();
 	}
 
 	// ---------- prefabs ----------

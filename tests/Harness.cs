@@ -25,6 +25,14 @@ public static class Play {
 		Assert.Equal ("Main Menu", Engine.SceneName (Engine.loadedLevel));
 	}
 
+	/// <summary>To the menu with a save made before the game first ran (so the anti-cheat snapshot holds it).</summary>
+	public static void Saved (Action save) {
+		PlayerPrefs.DeleteAll ();
+		DataManager.SetCurrentCharacter ("Rice");
+		save ();
+		ToMenu (keepSave: true);
+	}
+
 	/// <summary>From the menu into a stage, past the first game's moves list.</summary>
 	public static GameObject ToStage (int stage) {
 		if (stage > 1) PlayerPrefs.SetString ("Selected Stage" + stage, "Unlocked");
@@ -44,6 +52,12 @@ public static class Play {
 	public static GameObject Find (string name) { return GameObject.Find (name); }
 	public static T Get<T> (string name) { return Find (name).GetComponent<T> (); }
 	public static string Text (string name) { return Get<Text> (name).text; }
+
+	public static GameObject Child (string parent, string name) {
+		Transform t = Find (parent).transform;
+		for (int i = 0; i < t.childCount; i++) if (t.GetChild (i).name == name) return t.GetChild (i).gameObject;
+		return null;
+	}
 
 	/// <summary>What the game printed while the action ran.</summary>
 	public static string Output (Action action) {
