@@ -45,21 +45,29 @@ namespace UnityEngine {
 		internal void Advance (float dt) {
 			if (current == null) {
 				foreach (AnimationClip clip in clips) {
-					if (clip.name.EndsWith ("_1") && GetBool (clip.name.Substring (0, clip.name.Length - 2))) { chain = clip.name.Substring (0, clip.name.Length - 2); current = clip; break; }
-					if (GetBool (clip.name)) { chain = null; current = clip; break; }
+					string p = clip.name.EndsWith ("_1") ? clip.name.Substring (0, clip.name.Length - 2) : null;
+					if (p != null && GetBool (p)) { chain = p; Enter (clip); break; }
+					if (GetBool (clip.name)) { chain = null; Enter (clip); break; }
 				}
 				if (current == null) return;
-				time = 0f;
 			} else if (chain != null && !GetBool (chain)) { current = null; return; }
 			AnimationClip playing = current;
 			float from = time;
 			time += dt;
 			bool ended = time >= playing.length;
-			foreach (AnimationEvent e in playing.events.ToArray ())
-				if (e.time >= from && (e.time < time || ended && e.time <= playing.length)) Engine.Send (gameObject, e.functionName, e, true);
-			if (!ended || current != playing) return;
+			Fire (playing, e => e.time > from && (e.time <= time || ended));
+			if (ended && current == playing) Enter (chain == null ? null : Next (playing.name.Substring (chain.Length + 1)));
+		}
+
+		// A state's events at time 0 are sent as it begins.
+		void Enter (AnimationClip clip) {
+			current = clip;
 			time = 0f;
-			current = chain == null ? null : Next (playing.name.Substring (chain.Length + 1));
+			if (clip != null) Fire (clip, e => e.time <= 0f);
+		}
+
+		void Fire (AnimationClip clip, Predicate<AnimationEvent> due) {
+			foreach (AnimationEvent e in clip.events.ToArray ()) if (due (e)) Engine.Send (gameObject, e.functionName, e, true);
 		}
 
 		AnimationClip Next (string step) {

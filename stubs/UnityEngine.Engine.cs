@@ -33,6 +33,9 @@ namespace UnityEngine {
 			pendingScene = loadedLevel = -1;
 			quitRequested = false;
 			Time.Reset ();
+			Input.Reset ();
+			Screen.SetResolution (1920, 1080, true);
+			QualitySettings.SetQualityLevel (1);
 			Social.Active = new LocalSocialPlatform ();
 			AndroidJavaClass.calls.Clear ();
 			FB.Reset ();
@@ -213,12 +216,13 @@ namespace UnityEngine {
 		/// <summary>One frame: Start, Update, animators, triggers, LateUpdate, destroys, a queued scene load.</summary>
 		public static void Step (float dt) {
 			Time.Advance (dt);
+			List<GameObject> present = SceneObjects ();
 			List<MonoBehaviour> live = Live ();
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && mb.started) Call (mb, "Update");
 			foreach (GameObject go in SceneObjects ())
 				foreach (Animator a in go.GetComponents<Animator> ()) if (a.enabled) a.Advance (Time.deltaTime);
-			Triggers ();
+			Triggers (present);
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && mb.started) Call (mb, "LateUpdate");
 			foreach (var entry in destroyQueue.ToArray ())
 				if (entry.at <= Time.time) { destroyQueue.Remove (entry); DestroyNow (entry.obj); }
@@ -232,10 +236,11 @@ namespace UnityEngine {
 		}
 		static bool Runs (MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.isActiveAndEnabled; }
 
-		// Each frame an enabled trigger that starts to overlap an enabled collider tells both objects.
-		static void Triggers () {
+		// Each frame an enabled trigger that starts to overlap an enabled collider tells both objects
+		// (objects made during the frame take part from the next one, as Unity's physics step comes first).
+		static void Triggers (List<GameObject> present) {
 			List<Collider> colliders = new List<Collider> ();
-			foreach (GameObject go in SceneObjects ()) colliders.AddRange (go.GetComponents<Collider> ().Where (c => c.enabled));
+			foreach (GameObject go in present.FindAll (g => !g.destroyed && g.activeInHierarchy)) colliders.AddRange (go.GetComponents<Collider> ().Where (c => c.enabled));
 			HashSet<(int, int)> now = new HashSet<(int, int)> ();
 			foreach (Collider trigger in colliders.Where (c => c.isTrigger).ToArray ()) {
 				foreach (Collider other in colliders) {

@@ -121,6 +121,7 @@ namespace UnityEngine {
 	public static class Input {
 		static readonly Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int> ();
 		public static void SetKeyDown (KeyCode key) { keyFrames [key] = Time.frameCount; }
+		internal static void Reset () { keyFrames.Clear (); }
 		public static bool GetKeyDown (KeyCode key) { return keyFrames.TryGetValue (key, out int f) && f == Time.frameCount - 1; }
 		public static bool GetButtonDown (string buttonName) { return false; }
 		public static bool GetButtonUp (string buttonName) { return false; }
