@@ -1,4 +1,4 @@
-// The start: plays Unity's part. Loads Splash, then runs typed commands from standard input until
+// The start: plays Unity's part. An optional argument seeds Random (for a repeatable session). Loads Splash, then runs typed commands from standard input until
 // `quit` or its end, printing Debug.Log output, the native plugin's calls, the texts and windows
 // that appear, and saves the PlayerPrefs file in the working directory.
 using System;
@@ -22,6 +22,7 @@ public static class Program {
 	public static int Main (string[] args) {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		if (args.Length > 0) UnityEngine.Random.InitState (int.Parse (args [0]));
 		PlayerPrefs.Load (SaveFile);
 		Scenes.Register ();
 		Engine.LoadScene (0);

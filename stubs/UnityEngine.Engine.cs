@@ -154,7 +154,7 @@ namespace UnityEngine {
 			bool standIn = from.GetType ().Assembly == typeof (Engine).Assembly;
 			for (Type type = from.GetType (); type != typeof (MonoBehaviour) && type != typeof (Behaviour) && type != typeof (Component); type = type.BaseType) {
 				foreach (FieldInfo f in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.Attributes.HasFlag (FieldAttributes.NotSerialized) || f.IsInitOnly) continue;
 					if (!standIn && !f.IsPublic && f.GetCustomAttribute<SerializeField> () == null) continue;
 					f.SetValue (to, Remap (f.GetValue (from), map));
 				}
