@@ -31,7 +31,8 @@ public static class Program {
 		while (!Engine.quitRequested && (line = Console.ReadLine ()) != null) {
 			if (line.Trim () == "" || line.TrimStart ().StartsWith ("#")) continue;
 			Console.WriteLine ("> " + line.Trim ());
-			if (!Run (Split (line))) break;
+			try { if (!Run (Split (line))) break; }
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { Console.WriteLine ("not understood: " + e.Message); }
 		}
 		PlayerPrefs.Save ();
 		return 0;
