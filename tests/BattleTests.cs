@@ -150,6 +150,7 @@ public class BattleTests {
 		ToMenu ();
 		GameObject player = ToStage (1);
 		GameObject enemy = Beside (player);
+		enemy.transform.rotation = Quaternion.LookRotation (new Vector3 (-1f, 0f, 0f));
 		player.GetComponent<CharacterStats> ().curEnergy = 50f;
 		float hp = player.GetComponent<CharacterStats> ().HP_ratio;
 		Do ("press Block", "release Block");
