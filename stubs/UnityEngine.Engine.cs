@@ -107,7 +107,7 @@ namespace UnityEngine {
 		static void Enter (List<GameObject> objects) {
 			foreach (GameObject go in objects) { go.inScene = true; scene.Add (go); }
 			foreach (GameObject go in objects)
-				if (go.activeInHierarchy) foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour> ().ToArray ()) if (mb.enabled || !mb.awoken) Wake (mb);
+				if (go.activeInHierarchy) foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour> ().ToArray ()) Wake (mb);
 		}
 
 		// Instantiate: new components of each kind, their serialized fields copied, arrays and lists
@@ -217,7 +217,7 @@ namespace UnityEngine {
 		public static void Step (float dt) {
 			Time.Advance (dt);
 			List<GameObject> present = SceneObjects ();
-			List<MonoBehaviour> live = Live ();
+			List<MonoBehaviour> live = present.SelectMany (go => go.components.OfType<MonoBehaviour> ()).ToList ();
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && mb.started) Call (mb, "Update");
 			foreach (GameObject go in SceneObjects ())
@@ -229,11 +229,6 @@ namespace UnityEngine {
 			if (pendingScene >= 0) { int index = pendingScene; pendingScene = -1; LoadScene (index); }
 		}
 
-		static List<MonoBehaviour> Live () {
-			List<MonoBehaviour> all = new List<MonoBehaviour> ();
-			foreach (GameObject go in SceneObjects ()) all.AddRange (go.components.OfType<MonoBehaviour> ());
-			return all;
-		}
 		static bool Runs (MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.isActiveAndEnabled; }
 
 		// Each frame an enabled trigger that starts to overlap an enabled collider tells both objects
