@@ -213,13 +213,15 @@ namespace UnityEngine {
 			Enter (made);
 		}
 
-		/// <summary>One frame: Start, Update, animators, triggers, LateUpdate, destroys, a queued scene load.</summary>
+		/// <summary>One frame: Start, Update, Start of what became active during Update, animators, triggers, LateUpdate, destroys, a queued scene load.</summary>
 		public static void Step (float dt) {
 			Time.Advance (dt);
 			List<GameObject> present = SceneObjects ();
 			List<MonoBehaviour> live = present.SelectMany (go => go.components.OfType<MonoBehaviour> ()).ToList ();
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && mb.started) Call (mb, "Update");
+			foreach (GameObject go in SceneObjects ())
+				foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour> ().ToArray ()) if (Runs (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
 			foreach (GameObject go in SceneObjects ())
 				foreach (Animator a in go.GetComponents<Animator> ()) if (a.enabled) a.Advance (Time.deltaTime);
 			Triggers (present);

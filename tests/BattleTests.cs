@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
@@ -172,12 +173,14 @@ public class BattleTests {
 		DataManager.SetStat ("Transformation Level", 1);
 		Assert.Contains ("[text] Required Mastery: 8", Output (() => Wait (1.1f)));
 		player.GetComponent<CharacterStats> ().playerMastery = 8;
-		Wait (1.1f);
+		controls.hit = controls.stunned = true;
+		typeof (CharacterActions).GetField ("timeToTransform", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (controls, 0f);
+		Assert.DoesNotContain ("Exception", Output (() => Wait (0.1f)));
 		Assert.Equal (1, controls.transformationLevel);
 		Assert.Equal ("OVERCHARGE", controls.transformationName);
 		Assert.True (controls.transformations [1].activeSelf && !controls.transformations [0].activeSelf);
 		controls.transformationLevel = controls.transformations.Length - 1;
-		Assert.Contains ("[text] Maximum Power", Output (() => Wait (1.1f)));
+		Assert.Contains ("[text] Maximum Power", Output (() => Do ("wait 1", "release Energy", "press Energy", "wait 1.1")));
 	}
 
 	[Fact]
