@@ -64,8 +64,14 @@ public static class Program {
 			else target.SendMessage (w [2], w.Count > 3 ? w [3] : null);
 			break;
 		case "key": Input.SetKeyDown ((KeyCode)Enum.Parse (typeof (KeyCode), w [1], true)); Frame (); break;
-		case "press": CrossPlatformInputManager.SetButtonDown (w [1]); Frame (); break;
-		case "release": CrossPlatformInputManager.SetButtonUp (w [1]); Frame (); break;
+		case "press":
+		case "release":
+			// A tap on the on-screen button: there is none while the controls are hidden.
+			if (GameObject.Find ("UI_Player_Controls") == null) { Console.WriteLine ("no on-screen button " + w [1]); break; }
+			if (w [0] == "press") CrossPlatformInputManager.SetButtonDown (w [1]);
+			else CrossPlatformInputManager.SetButtonUp (w [1]);
+			Frame ();
+			break;
 		case "touch": pointer = new Vector2 (float.Parse (w [1]), float.Parse (w [2])); Pointer<IPointerDownHandler> (h => h.OnPointerDown (Event ())); break;
 		case "drag": pointer = new Vector2 (float.Parse (w [1]), float.Parse (w [2])); Pointer<IDragHandler> (h => h.OnDrag (Event ())); break;
 		case "lift": Pointer<IPointerUpHandler> (h => h.OnPointerUp (Event ())); break;

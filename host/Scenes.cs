@@ -309,7 +309,7 @@ public static class Scenes {
 		GameObject stick = Point ("Joystick", Make ("Analog", controls), 150f, 150f);
 		stick.AddComponent<Joystick> ();
 		stick.transform.parent.gameObject.AddComponent<AnalogTrigger> ().joysticObject = stick;
-		Make ("ButtonPause", controls).AddComponent<UIController> ().windowToClose = controls;
+		Make ("ButtonPause", controls).AddComponent<UIController> ();
 	}
 
 	// ---------- prefabs ----------

@@ -39,7 +39,7 @@ public class PlaytimeEnergySystem : MonoBehaviour
 				PlayerPrefs.SetString ("Init Energy", "True");
 			}
 			
-			lastEnergyFill = DateTime.Parse (PlayerPrefs.GetString ("lastEnergyFill", this.ToString ()));
+			lastEnergyFill = DateTime.Parse (PlayerPrefs.GetString ("lastEnergyFill", DateTime.Now.ToString ()));
 			Debug.Log (PlayerPrefs.GetString ("lastEnergyFill"));
 		} else {
 			if (energyBar != null) {
@@ -59,7 +59,7 @@ public class PlaytimeEnergySystem : MonoBehaviour
 	{
 		if (!isUI) {
 			timeSinceEnergyFill = DateTime.Now - lastEnergyFill;
-			lastEnergyFill = DateTime.Parse (PlayerPrefs.GetString ("lastEnergyFill", this.ToString ()));
+			lastEnergyFill = DateTime.Parse (PlayerPrefs.GetString ("lastEnergyFill", DateTime.Now.ToString ()));
 
 			timeToEnergyRefill = TimeSpan.FromMinutes (minutesToRefill) -
 				timeSinceEnergyFill;

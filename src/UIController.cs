@@ -10,15 +10,14 @@ public class UIController : MonoBehaviour
 	/// </summary>
 	public static GameObject hub;
 
+	/// <summary>
+	/// The on-screen controls, hidden by either pause method and shown again by Continue.
+	/// </summary>
+	public static GameObject controls;
+
 	public void PauseGame()
 	{
-		GameObject gameObject = GameObject.Find("UI_Player_Controls");
-		// Controls are destroyed, not hidden, so Continue does not bring them back.
-		UnityEngine.Object.Destroy(gameObject);
-		UIController.hub = GameObject.Find("UI_PlayerHub");
-		UIController.hub.SetActive(false);
-		// Freezes scaled time; Continue restores timeScale to 1.
-		Time.timeScale = 0f;
+		UIController.GlobalPauseGame();
 	}
 
 	/// <summary>
@@ -26,11 +25,18 @@ public class UIController : MonoBehaviour
 	/// </summary>
 	public static void GlobalPauseGame()
 	{
-		GameObject gameObject = GameObject.Find("UI_Player_Controls");
-		UnityEngine.Object.Destroy(gameObject);
+		UIController.controls = GameObject.Find("UI_Player_Controls");
+		if (UIController.controls != null)
+		{
+			UIController.controls.SetActive(false);
+		}
 		GameObject playerHub = GameObject.Find("UI_PlayerHub");
-		playerHub.SetActive(false);
+		if (playerHub != null)
+		{
+			playerHub.SetActive(false);
+		}
 		UIController.hub = playerHub;
+		// Freezes scaled time; Continue restores timeScale to 1.
 		Time.timeScale = 0f;
 	}
 
@@ -50,6 +56,10 @@ public class UIController : MonoBehaviour
 		if (UIController.hub != null)
 		{
 			UIController.hub.SetActive(true);
+		}
+		if (UIController.controls != null)
+		{
+			UIController.controls.SetActive(true);
 		}
 		Time.timeScale = 1f;
 	}

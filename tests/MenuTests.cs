@@ -289,7 +289,7 @@ public class MenuTests {
 		Do ("key N", "wait 0.9");
 		Assert.DoesNotContain ("onShowInteristitial", AndroidJavaClass.calls);
 		Wait (0.2f);
-		Assert.Equal (1, AndroidJavaClass.calls.FindAll (c => c == "onShowInteristitial").Count);
+		Assert.Single (AndroidJavaClass.calls, c => c == "onShowInteristitial");
 	}
 
 	[Fact]
@@ -348,9 +348,11 @@ public class MenuTests {
 		Assert.Equal (0f, Time.timeScale);
 		Assert.Null (Find ("UI_PlayerHub"));
 		Assert.Null (Find ("UI_Player_Controls"));
-		Do ("send Canvas_PauseMenu Continue", "wait 0.1");
+		Assert.Contains ("no on-screen button", Output (() => Do ("press Attack")));
+		Do ("send Canvas_PauseMenu Continue", "wait 0.1", "press Attack");
 		Assert.Equal (1f, Time.timeScale);
 		Assert.NotNull (Find ("UI_PlayerHub"));
+		Assert.True (player.GetComponent<PlayerControls> ().attacking);
 		AndroidJavaClass.calls.Clear ();
 		Do ("send Canvas_PauseMenu NextLevel", "wait 0.1");
 		Assert.Equal (2, DataManager.GetSelectedStage ());
@@ -359,9 +361,10 @@ public class MenuTests {
 		Assert.NotNull (GameObject.Find ("stage-2(Clone)"));
 		Do ("send ButtonPause Restart", "wait 0.1", "send ButtonPause OpenURL x", "send ButtonPause MenuGoogle", "send ButtonPause ShowBannerAd", "send ButtonPause HideBannerAd");
 		Assert.Equal (new[] { "onGameNextLevel", "onRestartGame", "onRestartGame", "onRate", "onShare", "onShowBanner", "onHideBanner" }, AndroidJavaClass.calls);
-		Do ("send ButtonPause LoadLevel \"Main Menu\"", "wait 0.1", "key Escape", "wait 0.1");
+		Do ("send ButtonPause LoadLevel \"Main Menu\"", "wait 0.1");
+		Assert.DoesNotContain ("Exception", Output (() => Do ("key Escape", "wait 0.1", "send Menu ResetGame", "wait 0.1")));
 		Assert.NotNull (Find ("UI-PauseMenu"));
-		Do ("send Menu ResetGame");
+		Assert.Equal (0f, Time.timeScale);
 		Assert.Equal ("Main Menu", Engine.SceneName (Engine.loadedLevel));
 		Assert.Equal ("", PlayerPrefs.GetString ("Selected Character"));
 		Do ("send Menu QuitGame");
