@@ -16,7 +16,6 @@ public static class Program {
 	public const float FrameTime = 1f / 60f;
 	public const string SaveFile = "playerprefs.txt";
 	static readonly HashSet<GameObject> seen = new HashSet<GameObject> ();
-	static int shownLevel = -1;
 	static Vector2 pointer;
 
 	public static int Main (string[] args) {
@@ -101,12 +100,8 @@ public static class Program {
 				if (!(handler is Behaviour b) || b.isActiveAndEnabled) handle (handler);
 	}
 
-	/// <summary>Prints what a player would notice appear: a new scene, texts, windows.</summary>
+	/// <summary>Prints what a player would notice appear: texts, windows (the stand-in prints scene loads).</summary>
 	static void Report () {
-		if (Engine.loadedLevel != shownLevel) {
-			shownLevel = Engine.loadedLevel;
-			Console.WriteLine ("[scene] " + Engine.SceneName (shownLevel));
-		}
 		foreach (GameObject go in Engine.Roots ()) {
 			if (!go.activeInHierarchy || seen.Contains (go)) continue;
 			BattleText text = go.GetComponent<BattleText> ();
@@ -129,6 +124,8 @@ public static class Program {
 				else if (c is Image i) line.Append (" fill " + i.fillAmount.ToString ("0.00") + " colour " + i.color + (i.sprite != null ? " sprite " + i.sprite.name : "") + (i.enabled ? "" : " (image off)"));
 				else if (c is Slider s) line.Append (" value " + s.value.ToString ("0.00"));
 				else if (c is Button b && !b.enabled) line.Append (" (button off)");
+				else if (c is AudioSource a) line.Append (" audio " + (a.clip != null ? a.clip.name : "none") + " volume " + a.volume.ToString ("0.00") + (a.isPlaying ? " playing" : " stopped"));
+				else if (c is Camera) line.Append (" camera at " + go.transform.position);
 			}
 			Console.WriteLine (line);
 		}

@@ -24,6 +24,7 @@ public static class Scenes {
 		Engine.RegisterScene ("Main Menu", MainMenu);
 		Engine.RegisterScene ("Game", Game);
 		Engine.RegisterPrefab ("UI/UI_PlayerHub", PlayerHub);
+		Engine.RegisterPrefab ("UI/UI-Customization", Customization);
 		Engine.RegisterPrefab ("UI/UI-BattleText", () => TextPopup ("UI-BattleText"));
 		Engine.RegisterPrefab ("UI/UI-StageStatus", () => TextPopup ("UI-StageStatus"));
 		Engine.RegisterPrefab ("UI/Templates/SelectedTargetIndicator", () => Make ("SelectedTargetIndicator"));
@@ -124,7 +125,8 @@ public static class Scenes {
 		Label ("Highscore", null).gameObject.AddComponent<UIDataController> ().scoreOnly = true;
 		Text fps = Label ("FPS", null);
 		fps.gameObject.AddComponent<FramerateCounter> ().fpsCounterText = fps;
-		Customization ();
+		// The new-stat badge; the Customization panel opens as a window (UI-Customization).
+		Make ("NewStatIndicator").AddComponent<NewStatIndicator> ();
 		TransformationShop ();
 		LocationShop ();
 		Abilities ();
@@ -149,8 +151,10 @@ public static class Scenes {
 		baked.mesh = new Mesh { name = "Baked" };
 	}
 
-	static void Customization () {
-		GameObject root = Make ("Customization");
+	/// <summary>The Customization panel, a window, so that each opening reads the current character's stats.</summary>
+	static GameObject Customization () {
+		GameObject root = Make ("UI-Customization");
+		root.AddComponent<UIController> ().windowToClose = root;
 		CustomizationController c = root.AddComponent<CustomizationController> ();
 		c.powerBoost = Label ("Power Level Boost", root);
 		c.speed = Label ("Speed", root);
@@ -166,7 +170,7 @@ public static class Scenes {
 		c.discriptionPanelText = Label ("Text", c.statDiscriptionPanel);
 		foreach (GameObject buttons in new[] { Make ("Stats", root), c.confirmationPanel, c.resetButton, c.resetConfirmPanel })
 			buttons.AddComponent<AddRemoveStat> ().statController = root;
-		Make ("NewStatIndicator", root).AddComponent<NewStatIndicator> ();
+		return root;
 	}
 
 	static void TransformationShop () {
@@ -212,7 +216,7 @@ public static class Scenes {
 		root.AddComponent<AbilityCollection> ().results = Label ("Results", root);
 		Sprite locked = new Sprite { name = "Locked" }, open = new Sprite { name = "Unlocked" };
 		string[,] abilities = { { "Rice", "Basic Attack" }, { "Rice", "Rush" }, { "Rice", "Roundhouse" }, { "Rice", "Comet Punch" }, { "Rice", "Fire Crush" },
-			{ "Goku", "Simple Rush" }, { "Vegeta", "Sonic Kick" } };
+			{ "Goku", "Simple Rush" }, { "Vegeta", "Sonic Kick" }, { "Rice", "Form Burst" } };
 		for (int i = 0; i < abilities.GetLength (0); i++) {
 			GameObject go = Make (abilities [i, 1], root);
 			go.AddComponent<Image> ();
@@ -223,7 +227,8 @@ public static class Scenes {
 			u.locked = locked;
 			u.unlocked = open;
 			u.status = Label ("Status", go);
-			u.unique = abilities [i, 1] == "Fire Crush";
+			// Unlocked per form; the ground list does not name it.
+			u.unique = abilities [i, 1] == "Form Burst";
 			u.cost = 100;
 			go.AddComponent<AbilityManager> ();
 		}
@@ -368,13 +373,13 @@ public static class Scenes {
 		return new AnimationClip { name = name, length = length, events = new List<AnimationEvent> (events) };
 	}
 
-	/// <summary>Melee combos of three and a final, blasts, and the hit reaction, with the events the skins relay.</summary>
+	/// <summary>Melee combos of three and a final, blasts, the hit reaction, power-up and running, with the events the skins relay.</summary>
 	static List<AnimationClip> FighterClips () {
 		if (fighterClips != null) return fighterClips;
 		fighterClips = new List<AnimationClip> ();
 		foreach (string attack in new[] { "Primary Attack", "Secondary Attack" }) {
 			for (int n = 1; n <= 3; n++) {
-				fighterClips.Add (Clip (attack + "_" + n, 0.3f, Event ("SetStepInSpeed", 0f, null, 2f), Event ("TriggerStepIn", 0f, null, 0.1f),
+				fighterClips.Add (Clip (attack + "_" + n, 0.3f, Event ("OrientTarget", 0f), Event ("SetStepInSpeed", 0f, null, 2f), Event ("TriggerStepIn", 0f, null, 0.1f),
 					Event ("AttackHit", 0.15f), Event ("TriggerStun", 0.15f, null, n)));
 				fighterClips.Add (Clip (attack + "_" + n + "_end", 0.15f));
 			}
@@ -385,12 +390,16 @@ public static class Scenes {
 			fighterClips.Add (Clip (blast + "_1_end", 0.2f));
 		}
 		fighterClips.Add (Clip ("Hit", 0.3f, Event ("SetStepInSpeed", 0f, null, -1f), Event ("TriggerStepIn", 0f, null, 0.25f)));
+		// Played again while their bools hold: a power-up burst, and a run's two steps.
+		fighterClips.Add (Clip ("PoweringUp", 0.3f, Event ("TriggerGfx", 0f, "Effect-Teleport"), Event ("TriggerSfx", 0f, "sfx-power-dash-start")));
+		fighterClips.Add (Clip ("Running", 0.3f, Event ("TriggerFootstepSfx", 0f), Event ("TriggerFootstepSfx", 0.15f)));
 		return fighterClips;
 	}
 
-	/// <summary>A fighter: one skin per transformation, each with its animator, blast pivot and power aura.</summary>
+	/// <summary>A fighter facing +x (the scripts turn fighters along x): one skin per transformation, each with its animator, blast pivot and power aura.</summary>
 	static GameObject Fighter (string name, string tag, float powerLevelMultiplier) {
 		GameObject fighter = Make (name, null, tag);
+		fighter.transform.rotation = Quaternion.LookRotation (Vector3.right);
 		fighter.AddComponent<CharacterController> ();
 		fighter.AddComponent<CharacterStats> ().addedPowerLevelMultiplier = powerLevelMultiplier;
 		fighter.AddComponent<CharacterTargetting> ();

@@ -35,7 +35,7 @@ namespace UnityEngine {
 			Time.Reset ();
 			Input.Reset ();
 			Screen.SetResolution (1920, 1080, true);
-			QualitySettings.SetQualityLevel (1);
+			QualitySettings.level = 1;
 			Social.Active = new LocalSocialPlatform ();
 			AndroidJavaClass.calls.Clear ();
 			FB.Reset ();
@@ -207,6 +207,7 @@ namespace UnityEngine {
 			foreach (GameObject go in scene.ToArray ()) if (go.transform.parent == null && !go.keep) DestroyNow (go);
 			building = new List<GameObject> ();
 			loadedLevel = index;
+			Console.WriteLine ("[scene] " + scenes [index].name);
 			scenes [index].build ();
 			List<GameObject> made = building;
 			building = null;
@@ -323,7 +324,8 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		public static int targetFrameRate = -1;
+		static int frameRate = -1;
+		public static int targetFrameRate { get { return frameRate; } set { frameRate = value; Console.WriteLine ("[frame rate] " + value); } }
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static void LoadLevel (string name) {
 			int index = Engine.SceneIndex (name);

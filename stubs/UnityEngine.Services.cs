@@ -69,8 +69,8 @@ namespace UnityEngine {
 	}
 
 	public static class QualitySettings {
-		static int level = 1;
-		public static void SetQualityLevel (int index) { level = index; }
+		internal static int level = 1;
+		public static void SetQualityLevel (int index) { level = index; Console.WriteLine ("[quality] level " + index); }
 		public static int GetQualityLevel () { return level; }
 	}
 

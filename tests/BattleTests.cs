@@ -74,6 +74,7 @@ public class BattleTests {
 	public void TheStickMovesTheFighterAndTheButtonsAttackBlockAndPowerUp () {
 		ToMenu ();
 		GameObject player = ToStage (1);
+		Assert.True (player.transform.position.y < 0.1f);
 		Beside (player, -10f);
 		PlayerControls controls = player.GetComponent<PlayerControls> ();
 		float x = player.transform.position.x;
@@ -279,5 +280,9 @@ public class BattleTests {
 		Do ("press Energy", "wait 0.2");
 		Assert.Equal (25f, aura.emissionRate);
 		Assert.True (player.GetComponent<AudioSource> ().enabled);
+		Assert.NotNull (Find ("Effect-Teleport(Clone)"));
+		Assert.NotNull (Find ("sfx-power-dash-start(Clone)"));
+		Do ("release Energy", "touch 300 100", "drag 100 100", "wait 0.1");
+		Assert.NotNull (Find ("sfx-footstep(Clone)"));
 	}
 }

@@ -58,7 +58,7 @@ public class MenuTests {
 	public void AnUntouchedSaveIsNotMarked () {
 		ToMenu ();
 		DataManager.SetHighscore (500);
-		Do ("send Stats AddStat mastery");
+		Do ("send Menu OpenWindow UI-Customization", "wait 0.1", "send Stats AddStat mastery");
 		Launch (keepSave: true);
 		Wait (5.1f);
 		Assert.False (DataManager.JeOznacenGoljufanja ());
@@ -124,15 +124,19 @@ public class MenuTests {
 	public void StatPointsAreSpentConfirmedAndResetForPp () {
 		Saved (() => DataManager.SetStat ("Stat Points", 3));
 		Assert.True (Find ("NewStatIndicator").activeSelf);
+		Do ("send Menu SelectCharacter Goku", "send Menu OpenWindow UI-Customization", "wait 0.1");
+		Assert.Equal ("0", Text ("Stat Points"));
+		Do ("send UI-Customization CloseWindow UI-Customization", "send Menu SelectCharacter Rice", "wait 0.1", "send Menu OpenWindow UI-Customization", "wait 0.1");
+		Assert.Equal ("3", Text ("Stat Points"));
 		Do ("send Stats AddStat mastery", "send Stats AddStat mastery", "send Stats AddStat speed", "wait 0.1");
 		Assert.Equal ("0 +2", Text ("Mastery"));
 		Assert.Equal ("0", Text ("Stat Points"));
 		Do ("send Stats RemoveStat speed", "send ConfirmStats ConfirmStats", "wait 0.1");
 		Assert.Equal (2f, DataManager.GetStat ("mastery"));
 		Assert.Equal (1f, DataManager.GetStat ("Stat Points"));
-		Assert.Equal ("Reset Stats\ncost: 25 pp", Get<CustomizationController> ("Customization").resetButtonStatus.text);
+		Assert.Equal ("Reset Stats\ncost: 25 pp", Get<CustomizationController> ("UI-Customization").resetButtonStatus.text);
 		Do ("send ResetStats OpenResetConfirmation", "wait 0.1");
-		Assert.Equal ("Not Enough pp", Get<CustomizationController> ("Customization").resetButtonStatus.text);
+		Assert.Equal ("Not Enough pp", Get<CustomizationController> ("UI-Customization").resetButtonStatus.text);
 		Assert.Null (Find ("ResetConfirm"));
 		DataManager.SetCurrency (100);
 		Do ("send ResetStats OpenResetConfirmation", "wait 0.1", "send ResetConfirm ResetStats", "wait 0.1");
@@ -145,7 +149,7 @@ public class MenuTests {
 	[Fact]
 	public void AStatStopsAtSixtyAndMasteryMakesTransformationsAvailable () {
 		Saved (() => { DataManager.SetStat ("mastery", 59); DataManager.SetStat ("Stat Points", 5); });
-		Do ("send Stats AddStat mastery", "send Stats AddStat mastery", "wait 0.1");
+		Do ("send Menu OpenWindow UI-Customization", "wait 0.1", "send Stats AddStat mastery", "send Stats AddStat mastery", "wait 0.1");
 		Assert.Equal ("59 +1", Text ("Mastery"));
 		Assert.Equal (Color.red, Get<Text> ("Mastery").color);
 		Do ("send ConfirmStats ConfirmStats", "wait 0.1");
@@ -162,7 +166,7 @@ public class MenuTests {
 		Assert.Null (Find ("Buy OVERCHARGE"));
 		DataManager.SetStat ("mastery", 8);
 		DataManager.SetCurrency (300);
-		Do ("wait 0.1", "send \"Buy OVERCHARGE\" Unlock", "wait 0.1");
+		Do ("send Menu OpenWindow UI-Customization", "wait 0.1", "send \"Buy OVERCHARGE\" Unlock", "wait 0.1");
 		Assert.Equal (1f, DataManager.GetStat ("Transformation Level"));
 		Assert.Equal (50, DataManager.GetCurrency ());
 		Assert.True (Child ("OVERCHARGE", "Bought Panel").activeSelf);
@@ -193,18 +197,19 @@ public class MenuTests {
 	[Fact]
 	public void AbilitiesUnlockPerCharacterOrPerFormAndAreEquippedAndListed () {
 		ToMenu ();
-		Do ("send Rush UnlockAbiltiy", "send \"Fire Crush\" UnlockAbiltiy", "wait 0.1");
+		Do ("send Rush UnlockAbiltiy", "send \"Fire Crush\" UnlockAbiltiy", "send \"Form Burst\" UnlockAbiltiy", "wait 0.1");
 		Assert.False (Get<Button> ("Rush").enabled);
 		Assert.Equal ("Unlocked", Get<Image> ("Rush").sprite.name);
-		Assert.Equal ("ACTIVE", Child ("Fire Crush", "Status").GetComponent<Text> ().text);
+		Assert.Equal ("ACTIVE", Child ("Form Burst", "Status").GetComponent<Text> ().text);
 		DataManager.SetStat ("Transformation Level", 1);
 		Do ("wait 0.1");
-		Assert.Equal ("UNLOCK", Child ("Fire Crush", "Status").GetComponent<Text> ().text);
+		Assert.Equal ("UNLOCK", Child ("Form Burst", "Status").GetComponent<Text> ().text);
 		Do ("send Rush EquipPrimaryGroundAbility", "send Roundhouse EquipSecondaryAirAbility");
 		Assert.Equal ("Rice Rush", PlayerPrefs.GetString ("Rice Idle Ground Ability"));
 		Assert.Equal ("Rice Roundhouse", PlayerPrefs.GetString ("Rice Moving Air Ability"));
 		string listed = Output (() => Do ("send Abilities InitGroundAbilityCollection"));
 		Assert.Contains ("Rice Rush\n", listed);
+		Assert.Contains ("Rice Fire Crush\n", listed);
 		Assert.Contains ("Rice Basic Attack Locked", listed);
 		Assert.DoesNotContain ("Sonic Kick", listed);
 	}
@@ -354,7 +359,7 @@ public class MenuTests {
 		Assert.NotNull (Find ("UI_PlayerHub"));
 		Assert.True (player.GetComponent<PlayerControls> ().attacking);
 		AndroidJavaClass.calls.Clear ();
-		Do ("send Canvas_PauseMenu NextLevel", "wait 0.1");
+		Assert.Contains ("[scene] Game", Output (() => Do ("send Canvas_PauseMenu NextLevel", "wait 0.1")));
 		Assert.Equal (2, DataManager.GetSelectedStage ());
 		Assert.Equal (new[] { "onGameNextLevel", "onRestartGame" }, AndroidJavaClass.calls);
 		Assert.True (player == null);
