@@ -219,10 +219,9 @@ namespace UnityEngine {
 			Time.Advance (dt);
 			List<GameObject> present = SceneObjects ();
 			List<MonoBehaviour> live = present.SelectMany (go => go.components.OfType<MonoBehaviour> ()).ToList ();
-			foreach (MonoBehaviour mb in live) if (Runs (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
+			StartNew (live);
 			foreach (MonoBehaviour mb in live) if (Runs (mb) && mb.started) Call (mb, "Update");
-			foreach (GameObject go in SceneObjects ())
-				foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour> ().ToArray ()) if (Runs (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
+			StartNew (SceneObjects ().SelectMany (go => go.components.OfType<MonoBehaviour> ()).ToList ());
 			foreach (GameObject go in SceneObjects ())
 				foreach (Animator a in go.GetComponents<Animator> ()) if (a.enabled) a.Advance (Time.deltaTime);
 			Triggers (present);
@@ -230,6 +229,10 @@ namespace UnityEngine {
 			foreach (var entry in destroyQueue.ToArray ())
 				if (entry.at <= Time.time) { destroyQueue.Remove (entry); DestroyNow (entry.obj); }
 			if (pendingScene >= 0) { int index = pendingScene; pendingScene = -1; LoadScene (index); }
+		}
+
+		static void StartNew (List<MonoBehaviour> behaviours) {
+			foreach (MonoBehaviour mb in behaviours) if (Runs (mb) && !mb.started) { mb.started = true; Call (mb, "Start"); }
 		}
 
 		static bool Runs (MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.isActiveAndEnabled; }
