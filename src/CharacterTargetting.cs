@@ -51,7 +51,8 @@ public class CharacterTargetting : MonoBehaviour {
 	}
 
 	public void AddTarget(Transform enemy) {
-		targets.Add(enemy); //add a new enemy to the end of the list
+		if(!targets.Contains(enemy))
+			targets.Add(enemy); //add a new enemy to the end of the list
 	}
 
 	public void RemoveTarget(Transform enemy) {

@@ -138,6 +138,7 @@ public class CustomizationController : MonoBehaviour {
 		spdPlus = 0;
 		masPlus = 0;
 		statPool = 0;
+		powerLevel = DataManager.PowerLevelCalculator (DataManager.GetStat ("Level"), powBoost);
 		DataManager.SetStat ("Power Level", powerLevel);
 	}
 

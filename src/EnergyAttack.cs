@@ -102,7 +102,6 @@ public class EnergyAttack : MonoBehaviour{
 
 					target.curHP -= dmg;
 					target.HP_ratio = target.curHP / target.fullHP;
-					other.collider.GetComponent<CharacterStats>().curHP -= dmg;
 					this.collider.enabled = false;
 				}
 				else

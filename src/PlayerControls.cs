@@ -26,7 +26,7 @@ public class PlayerControls : CharacterActions {
 
 		if(!dead)
 		{
-			if(!stunned || !falling)
+			if(!stunned && !falling)
 			{
 				if(!blasting && !attacking && !blocking && !poweringUp)
 				{

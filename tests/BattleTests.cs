@@ -81,6 +81,13 @@ public class BattleTests {
 		Do ("touch 100 100", "drag 300 100", "wait 0.5");
 		Assert.Equal (1f, CrossPlatformInputManager.GetAxis ("Horizontal"));
 		Assert.True (player.transform.position.x > x + 1f);
+		// Stunned on the ground, the fighter does not follow the stick.
+		controls.stunned = true;
+		Wait (0.05f);
+		x = player.transform.position.x;
+		Wait (0.3f);
+		Assert.Equal (x, player.transform.position.x, 2);
+		controls.stunned = false;
 		Do ("drag 100 300", "wait 0.5");
 		Assert.True (player.transform.position.y > 1f);
 		Do ("press Attack", "wait 0.05");
@@ -135,7 +142,15 @@ public class BattleTests {
 		Do ("press Blast", "wait 0.1");
 		Assert.Equal (15f, stats.curEnergy, 0);
 		Assert.NotNull (Find ("Primary Blast(Clone)"));
-		string printed = Output (() => Wait (0.6f));
+		// The hub refreshed every frame: the enemy's HP bar shows what each frame left.
+		typeof (CharacterStats).GetField ("hubUpdateTimerReset", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (stats, 0f);
+		string printed = Output (() => {
+			for (int i = 0; i < 36; i++) {
+				float left = enemy.GetComponent<CharacterStats> ().HP_ratio;
+				Wait (1f / 60f);
+				Assert.Equal (left, Get<Image> ("Enemy HP").fillAmount, 3);
+			}
+		});
 		Assert.Contains ("Enemy", printed);
 		Assert.True (enemy.GetComponent<CharacterStats> ().HP_ratio < hp);
 		Assert.True (enemy.GetComponent<EnemyAI> ().falling);
@@ -194,8 +209,17 @@ public class BattleTests {
 		Assert.True (Vector3.Distance (enemy.transform.position, player.transform.position) < distance - 3f);
 		Wait (6f);
 		Assert.True (player.GetComponent<CharacterStats> ().HP_ratio < 1f);
-		float exp = player.GetComponent<CharacterStats> ().exp;
+		// Aware again: it heads for the player, an action holds a second, a retreat moves away.
 		EnemyAI ai = enemy.GetComponent<EnemyAI> ();
+		enemy.transform.position = player.transform.position + new Vector3 (9f, 0f, 0f);
+		Wait (0.5f);
+		Assert.Equal (-1f, ai.inputX, 2);
+		Assert.InRange (ai.actionTime, 0.001f, 1f);
+		distance = Vector3.Distance (enemy.transform.position, player.transform.position);
+		typeof (EnemyAI).GetField ("retreatState", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (ai, true);
+		Wait (0.3f);
+		Assert.True (Vector3.Distance (enemy.transform.position, player.transform.position) > distance + 0.5f);
+		float exp = player.GetComponent<CharacterStats> ().exp;
 		float value = ai.fullExpValue * 0.4f;
 		enemy.GetComponent<CharacterStats> ().curEnergy = 0f;
 		enemy.GetComponent<CharacterStats> ().HP_ratio = 0f;

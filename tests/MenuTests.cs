@@ -134,6 +134,8 @@ public class MenuTests {
 		Do ("send Stats RemoveStat speed", "send ConfirmStats ConfirmStats", "wait 0.1");
 		Assert.Equal (2f, DataManager.GetStat ("mastery"));
 		Assert.Equal (1f, DataManager.GetStat ("Stat Points"));
+		Do ("send Stats AddStat \"power level boost\"", "wait 0.1", "send ConfirmStats ConfirmStats", "wait 0.1");
+		Assert.Equal (DataManager.PowerLevelCalculator (DataManager.GetStat ("Level"), 1f), DataManager.GetStat ("Power Level"));
 		Assert.Equal ("Reset Stats\ncost: 25 pp", Get<CustomizationController> ("UI-Customization").resetButtonStatus.text);
 		Do ("send ResetStats OpenResetConfirmation", "wait 0.1");
 		Assert.Equal ("Not Enough pp", Get<CustomizationController> ("UI-Customization").resetButtonStatus.text);
