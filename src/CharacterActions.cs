@@ -364,7 +364,7 @@ public class CharacterActions : MonoBehaviour {
 		if (target != null) {
 			targetDir = (target.position + Vector3.up * target.transform.localScale.y) - (transform.position + Vector3.up * transform.localScale.y);
 		} else {
-			targetDir = transform.position + transform.forward * 3;
+			targetDir = transform.forward * 3;
 		}
 
 		return targetDir.normalized;
@@ -560,6 +560,7 @@ public class CharacterActions : MonoBehaviour {
 	public void ReleaseBlast () {
 		if (blast != null) {
 			blast.GetComponent<EnergyAttack>().detached = true;
+			blast = null;
 		}
 	}
 	
@@ -1001,8 +1002,6 @@ public class CharacterActions : MonoBehaviour {
 			
 			auraColor = (Color32)powerAura.GetComponent<ParticleSystem>().startColor;
 			
-			powerAura.GetComponent<ParticleSystem>().startColor = new Color32 ( auraColor.r,auraColor.g,auraColor.b, auraOpcStrength ); 
-			
 			//power sign high = 50, low = 0
 			auraOpcStrength = (byte)(50 * auraStrengthCalc);
 			
@@ -1050,6 +1049,7 @@ public class CharacterActions : MonoBehaviour {
 				powerAura.GetComponent<ParticleSystem>().emissionRate = 0;
 			}
 			
+			powerAura.GetComponent<ParticleSystem>().startColor = new Color32 ( auraColor.r,auraColor.g,auraColor.b, auraOpcStrength ); 
 		}
 		
 	}

@@ -214,6 +214,9 @@ public class DataManager : MonoBehaviour {
 		if (GetGameEnergy () < MaxGameEnergy ()) {
 			int current = GetGameEnergy ();
 			current = current + value;
+			if (current > MaxGameEnergy ()) {
+				current = MaxGameEnergy ();
+			}
 			SetGameEnergy (current);
 		}
 

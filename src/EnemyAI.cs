@@ -681,7 +681,6 @@ public class EnemyAI : CharacterActions {
 
 
 			Vector3 forward = transform.TransformDirection(Vector3.forward);
-			avoidTimer -= Time.deltaTime;
 			
 
 			if (Physics.Raycast(transform.position + Vector3.up, forward, out hit)) 
