@@ -281,7 +281,7 @@ public class DataManager : MonoBehaviour {
 	}
 
 	public static void OpenCheatWarning () {
-		GameObject CheatWarningPanel = Instantiate (Resources.Load ("UI/UI-Cheating")) as GameObject;
+		Instantiate (Resources.Load ("UI/UI-Cheating"));
 		Time.timeScale = 0;
 	}
 

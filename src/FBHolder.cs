@@ -162,6 +162,6 @@ public class FBHolder : MonoBehaviour {
 		}
 
 		// The crystal popup is created on every call, even when the reward was already claimed.
-		GameObject newAdsController = Instantiate(Resources.Load ("UI/UI-GetCrystalPoints")) as GameObject;
+		Instantiate(Resources.Load ("UI/UI-GetCrystalPoints"));
 	}
 }

@@ -73,7 +73,7 @@ public class PlaytimeEnergySystem : MonoBehaviour
 				}
 
 				if (timer != null) {
-					timer.text = (timer.text = PlayerPrefs.GetString ("Energy Timer"));
+					timer.text = PlayerPrefs.GetString ("Energy Timer");
 				}
 			} else {
 				PlayerPrefs.SetString ("lastEnergyFill", DateTime.Now.ToString ());

@@ -19,6 +19,6 @@ public class Sfx : MonoBehaviour
 
 	public static void PlaySoundEffect (string sfxName)
 	{
-		GameObject newSfx = Instantiate (Resources.Load ("Audio/" + sfxName)) as GameObject;
+		Instantiate (Resources.Load ("Audio/" + sfxName));
 	}
 }

@@ -96,7 +96,7 @@ public class StageController : MonoBehaviour
 	{
 		if (PlayerPrefs.GetString ("NewGame") != "true") {
 			UIController.GlobalPauseGame ();
-			GameObject movesList = Instantiate (Resources.Load ("UI/UI-MovesList")) as GameObject;
+			Instantiate (Resources.Load ("UI/UI-MovesList"));
 			PlayerPrefs.SetString ("NewGame", "true");
 		}
 	}

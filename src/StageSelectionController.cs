@@ -79,7 +79,7 @@ public class StageSelectionController : MonoBehaviour
 
 	public void OpenWindow(string windowOpen)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/" + windowOpen)) as GameObject;
-		gameObject.name = windowOpen;
+		GameObject window = UnityEngine.Object.Instantiate(Resources.Load("UI/" + windowOpen)) as GameObject;
+		window.name = windowOpen;
 	}
 }

@@ -42,8 +42,8 @@ public class UIController : MonoBehaviour
 
 	public void OpenWindow(string windowOpen)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/" + windowOpen)) as GameObject;
-		gameObject.name = windowOpen;
+		GameObject window = UnityEngine.Object.Instantiate(Resources.Load("UI/" + windowOpen)) as GameObject;
+		window.name = windowOpen;
 	}
 
 	public void CloseWindow(GameObject self)
@@ -187,9 +187,9 @@ public class UIController : MonoBehaviour
 
 	public void PlayMenuMusic()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Music");
-		gameObject.GetComponent<GameMusicController>().audio.clip = gameObject.GetComponent<GameMusicController>().mainManu;
-		gameObject.GetComponent<GameMusicController>().audio.Play();
+		GameObject musicObject = GameObject.FindWithTag("Music");
+		musicObject.GetComponent<GameMusicController>().audio.clip = musicObject.GetComponent<GameMusicController>().mainManu;
+		musicObject.GetComponent<GameMusicController>().audio.Play();
 	}
 
 	public void GooglePlayServicesLogin()
