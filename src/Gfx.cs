@@ -16,7 +16,7 @@ public class Gfx : MonoBehaviour
 	{
 		GameObject newGfx = Instantiate (gfx) as GameObject;
 		newGfx.transform.position = me.transform.position + me.transform.forward + Vector3.up *
-			2f / Random.Range (1, (float)2.5);
+			2f / Random.Range (1, 2.5f);
 		Destroy (newGfx, 0.25f);
 	}
 

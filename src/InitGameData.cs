@@ -14,7 +14,7 @@ public class InitGameData : MonoBehaviour
 		if (!DataManager.GameVersionActive("1.0"))
 		{
 			DataManager.SetCurrentCharacter("Rice");
-			DataManager.SetStat("Exp", (float)DataManager.DefaultExpToLevelUp());
+			DataManager.SetStat("Exp", DataManager.DefaultExpToLevelUp());
 			DataManager.ActivateGameVersion("1.0");
 		}
 	}

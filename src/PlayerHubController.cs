@@ -37,9 +37,8 @@ public class PlayerHubController : MonoBehaviour
 
 	private void Update()
 	{
-		// Rebuilt every frame so currency and crystal counts stay current; both are cast to float
-		// for ParsePowerLevel.
-		this.ppText.text = "x " + DataManager.ParsePowerLevel((float)DataManager.GetCurrency());
-		this.cpText.text = "x " + DataManager.ParsePowerLevel((float)DataManager.GetCrystalCount());
+		// Rebuilt every frame so currency and crystal counts stay current.
+		this.ppText.text = "x " + DataManager.ParsePowerLevel(DataManager.GetCurrency());
+		this.cpText.text = "x " + DataManager.ParsePowerLevel(DataManager.GetCrystalCount());
 	}
 }

@@ -46,7 +46,7 @@ public class PlaytimeEnergySystem : MonoBehaviour
 				energyBar.fillAmount = 1;
 			}
 
-			energyBarText.text = "" + (float)DataManager.GetGameEnergy () + "/" + (float)DataManager.MaxGameEnergy ();
+			energyBarText.text = "" + DataManager.GetGameEnergy () + "/" + DataManager.MaxGameEnergy ();
 
 			if (timer != null) {
 				GameObject gameController = GameObject.Find ("GameTimeController");
@@ -86,7 +86,7 @@ public class PlaytimeEnergySystem : MonoBehaviour
 				energyBar.fillAmount = (float)DataManager.GetGameEnergy () / (float)DataManager.MaxGameEnergy ();
 			}
 
-			energyBarText.text = "" + (float)DataManager.GetGameEnergy () + "/" + (float)DataManager.MaxGameEnergy ();
+			energyBarText.text = "" + DataManager.GetGameEnergy () + "/" + DataManager.MaxGameEnergy ();
 		}
 
 		debug = Convert.ToString (TimeSpan.FromMinutes (minutesToRefill) -

@@ -28,7 +28,7 @@ public class ScreenResolutionController : MonoBehaviour {
 
 		if (deviceType == "jaguar")
 		{
-			float newScreenHeight = (int)targetResolution;
+			float newScreenHeight = targetResolution;
 			// Width shrinks by the same aspect ratio. For example, 2560x1440 with a target of 720
 			// gives 2560 - 720*1.778 = 1280, so 1280x720.
 			float newScreenWidth = screenWidth - (screenHeight - newScreenHeight) * aspectRatio;

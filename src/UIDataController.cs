@@ -14,7 +14,7 @@ public class UIDataController : MonoBehaviour
 		{
 			if (!this.character)
 			{
-				base.GetComponent<Text>().text = "x " + DataManager.ParsePowerLevel((float)DataManager.GetCurrency()) + string.Empty;
+				base.GetComponent<Text>().text = "x " + DataManager.ParsePowerLevel(DataManager.GetCurrency());
 			}
 			else
 			{
