@@ -12,7 +12,7 @@ public class SplashScreenController : MonoBehaviour
 		{
 			Application.LoadLevel("Main Menu");
 			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-			androidJavaClass.CallStatic("onShowVideo", new object[0]);
+			androidJavaClass.CallStatic("onShowVideo");
 		}
 	}
 }

@@ -67,7 +67,7 @@ public class UIController : MonoBehaviour
 	public void NextLevel()
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onGameNextLevel", new object[0]);
+		androidJavaClass.CallStatic("onGameNextLevel");
 		// Stage index is advanced before Restart reloads the current scene.
 		DataManager.SetSelectedStage(DataManager.GetSelectedStage() + 1);
 		this.PlayBattleMusic();
@@ -78,7 +78,7 @@ public class UIController : MonoBehaviour
 	{
 		Application.LoadLevel(Application.loadedLevel);
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onRestartGame", new object[0]);
+		androidJavaClass.CallStatic("onRestartGame");
 	}
 
 	public void LoadLevel(string levelName)
@@ -89,7 +89,7 @@ public class UIController : MonoBehaviour
 	public void QuitGame()
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onExit", new object[0]);
+		androidJavaClass.CallStatic("onExit");
 	}
 
 	public void ResetGame()
@@ -101,19 +101,19 @@ public class UIController : MonoBehaviour
 	public void OpenURL(string url)
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onRate", new object[0]);
+		androidJavaClass.CallStatic("onRate");
 	}
 
 	public void HideBannerAd()
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onHideBanner", new object[0]);
+		androidJavaClass.CallStatic("onHideBanner");
 	}
 
 	public void ShowBannerAd()
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onShowBanner", new object[0]);
+		androidJavaClass.CallStatic("onShowBanner");
 	}
 
 	public void TriggerInterstitialAd()
@@ -127,19 +127,19 @@ public class UIController : MonoBehaviour
 	public void MenuFacebook()
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onShare", new object[0]);
+		androidJavaClass.CallStatic("onShare");
 	}
 
 	public void MenuGoogle()
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onShare", new object[0]);
+		androidJavaClass.CallStatic("onShare");
 	}
 
 	public void MenuTwitter()
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.gamemenu.engine.SDK");
-		androidJavaClass.CallStatic("onShare", new object[0]);
+		androidJavaClass.CallStatic("onShare");
 	}
 
 	private void Update()
